@@ -11,10 +11,11 @@ namespace LojaApi
     {
         static void Main()
         {
+            string url = ConfigurationManager.AppSettings["Url"];
             var listener = new HttpListener();
-            listener.Prefixes.Add(ConfigurationManager.AppSettings["Url"] + "/");
+            listener.Prefixes.Add(url + "/");
             listener.Start();
-            Console.WriteLine("LojaApi ouvindo em " + ConfigurationManager.AppSettings["Url"]);
+            Console.WriteLine("LojaApi ouvindo em " + url);
             while (true)
             {
                 var contexto = listener.GetContext();
