@@ -11,8 +11,7 @@ namespace QUARANIA.CrossCutting
     public class Envios
     {
         /// <summary>
-        /// Posts JSON to the store API; the response is awaited but its status is never checked, so
-        /// server errors pass silently.
+        /// Posts JSON to the store API; an error status from the server throws HttpRequestException.
         /// </summary>
         public async Task EnviaPost(string JsonSaida, int IDPedido, string Metodo)
         {
@@ -21,11 +20,14 @@ namespace QUARANIA.CrossCutting
             string IDLoja = ConfigurationManager.AppSettings["IdLoja"];
             string Url = ConfigurationManager.AppSettings["Url"];
 
-            HttpClient client = new HttpClient();
-            // Key, store id and method go into the query string without URL encoding, so they must
-            // not contain '&', '=' or spaces.
-            string destino = Url + "/api_galletec.php?metodo=" + Metodo + "&api_key=" + Chave + "&id_loja=" + IDLoja;
-            var response = await client.PostAsync(destino, new StringContent(JsonSaida, UTF8Encoding.UTF8, "application/json"));
+            using (HttpClient client = new HttpClient())
+            {
+                // Key, store id and method go into the query string without URL encoding, so they must
+                // not contain '&', '=' or spaces.
+                string destino = Url + "/api_galletec.php?metodo=" + Metodo + "&api_key=" + Chave + "&id_loja=" + IDLoja;
+                using (var response = await client.PostAsync(destino, new StringContent(JsonSaida, UTF8Encoding.UTF8, "application/json")))
+                    response.EnsureSuccessStatusCode();
+            }
 
         }
     }

@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -8,13 +9,18 @@ namespace QUARANIA.CrossCutting.Tests
 {
     public class EnviosTests
     {
-        [Fact]
-        public async Task EnviaPostMandaJsonComMetodoChaveELoja()
+        static HttpListener Ouvinte()
         {
             var listener = new HttpListener();
             listener.Prefixes.Add(ConfigurationManager.AppSettings["Url"] + "/");
             listener.Start();
-            try
+            return listener;
+        }
+
+        [Fact]
+        public async Task EnviaPostMandaJsonComMetodoChaveELoja()
+        {
+            using (var listener = Ouvinte())
             {
                 Task envio = new Envios().EnviaPost("{\"id\":5}", 5, "venda");
                 var contexto = await listener.GetContextAsync();
@@ -29,9 +35,19 @@ namespace QUARANIA.CrossCutting.Tests
                 Assert.Equal(ConfigurationManager.AppSettings["IdLoja"], pedido.QueryString["id_loja"]);
                 Assert.Equal("{\"id\":5}", corpo);
             }
-            finally
+        }
+
+        [Fact]
+        public async Task EnviaPostFalhaQuandoOServidorRespondeErro()
+        {
+            using (var listener = Ouvinte())
             {
-                listener.Stop();
+                Task envio = new Envios().EnviaPost("{\"id\":5}", 5, "venda");
+                var contexto = await listener.GetContextAsync();
+                contexto.Response.StatusCode = 500;
+                contexto.Response.Close();
+
+                await Assert.ThrowsAsync<HttpRequestException>(() => envio);
             }
         }
     }
