@@ -158,9 +158,12 @@ namespace QUARANIA.CrossCutting
 
                 writer.Options = options;
                 writer.Format = BarcodeFormat.QR_CODE;
-                Bitmap image = new Bitmap(writer.Write(text));
+                using (Bitmap gerado = writer.Write(text))
+                {
+                    Bitmap image = new Bitmap(gerado);
 
-                return image;
+                    return image;
+                }
             }
             catch
             {
