@@ -24,11 +24,8 @@ namespace QUARANIA.CrossCutting
         OpenSat acbrSat;
         ExtratoFastOpen extrato;
 
-        public string GeraXml(CFe SAT, List<ProdutosTelaDomain> ModelTela, List<ModelPagamentoDomain> ModelPagamentos, string CPF)
+        public string GeraXml(CFe objCFe, List<ProdutosTelaDomain> ModelTela, List<ModelPagamentoDomain> ModelPagamentos, string CPF)
         {
-            OpenAC.Net.Sat.CFe objCFe = SAT;
-
-
             // Fixed software-house CNPJ and checkout number 1; SignAC is read from the same
             // "Chave" setting that Envios sends as the API key.
             objCFe.InfCFe.Ide.CNPJ = "99999999000191";
@@ -151,9 +148,7 @@ namespace QUARANIA.CrossCutting
 
             // The "Mensagem" setting is printed as additional info on every receipt.
             objCFe.InfCFe.InfAdic.InfCpl = ConfigurationManager.AppSettings["Mensagem"];
-            var xml = objCFe.GetXml();
-
-            return xml;
+            return objCFe.GetXml();
         }
 
       
