@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Drawing;
 using ZXing;
 using ZXing.Common;
@@ -104,13 +103,9 @@ namespace QUARANIA.CrossCutting
         /// </summary>
         public static string CalculaDigitoEan(string nr)
         {
-            string[] NovoArray = new string[13];
             int soma = 0;
             for (int i = 0; i < nr.Length; i++)
             {
-                // Append on an array returns a new sequence that is discarded, so NovoArray has no
-                // effect.
-                NovoArray.Append(nr.Substring(i, 1));
                 if (i == 0)
                 {
                     soma = Convert.ToInt32(nr.Substring(i, 1)) * 3;
@@ -134,10 +129,9 @@ namespace QUARANIA.CrossCutting
                 valorAcima++;
             }
 
-            int valor2 = valorAcima - soma;
+            int digito = valorAcima - soma;
 
-            string valor = nr.Insert(nr.Length, valor2.ToString());
-            return valor;
+            return nr.Insert(nr.Length, digito.ToString());
         }
 
         /// <summary>
@@ -159,11 +153,7 @@ namespace QUARANIA.CrossCutting
                 writer.Options = options;
                 writer.Format = BarcodeFormat.QR_CODE;
                 using (Bitmap gerado = writer.Write(text))
-                {
-                    Bitmap image = new Bitmap(gerado);
-
-                    return image;
-                }
+                    return new Bitmap(gerado);
             }
             catch
             {
@@ -192,7 +182,7 @@ namespace QUARANIA.CrossCutting
         /// </summary>
         public static string[] CalculaOcteto(string StrIn)
         {
-            string[] Str = new string[2];
+            string[] linhas = new string[2];
             string str = StrIn.Substring(0, 4) + " ";
 
             str += StrIn.Substring(4, 4) + " ";
@@ -204,7 +194,7 @@ namespace QUARANIA.CrossCutting
             str += StrIn.Substring(16, 4) + " ";
 
             str += StrIn.Substring(20, 4) + " ";
-            Str[0] = str;
+            linhas[0] = str;
 
             str = "";
             str += StrIn.Substring(24, 4) + " ";
@@ -217,8 +207,8 @@ namespace QUARANIA.CrossCutting
 
             str += StrIn.Substring(40, 4);
 
-            Str[1] = str;
-            return Str;
+            linhas[1] = str;
+            return linhas;
         }
 
         /// <summary>
